@@ -20,9 +20,8 @@ public class DisablePresent : MonoBehaviour {
     {        
 		Destroy(other.transform.gameObject);
 		mPresentManager.AvaliablePresentCount += 1;
-		// Above totalPresentCount means more presents were caught since the last refill than a
-		// full set holds.
-		if(mPresentManager.AvaliablePresentCount > mPresentManager.totalPresentCount)
+		// Reaching totalPresentCount means a full set was caught since the last refill.
+		if(mPresentManager.AvaliablePresentCount >= mPresentManager.totalPresentCount)
 		{
 			((GUIARUFOMain)AR_UFO_UI.GUIARUFOMain).UIStatus2.text = "You made it!";
 		}else
