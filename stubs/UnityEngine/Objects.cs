@@ -42,8 +42,7 @@ namespace UnityEngine
 
         static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name) { tag = source.tag };
-            go.self = false;
+            var go = new GameObject(source.name) { tag = source.tag, self = false };
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.parent = parent;
