@@ -180,12 +180,9 @@ public class Host
     {
         Step(Finger(TouchPhase.Began, x, y));
         int n = Frames(seconds);
-        for (int i = 1; i <= n; i++)
-        {
-            float dx = (x2 - x) / n, dy = (y2 - y) / n;
-            bool still = dx == 0 && dy == 0;
-            Step(Finger(still ? TouchPhase.Stationary : TouchPhase.Moved, x + dx * i, y + dy * i, dx, dy));
-        }
+        float dx = (x2 - x) / Math.Max(n, 1), dy = (y2 - y) / Math.Max(n, 1);
+        TouchPhase phase = dx == 0 && dy == 0 ? TouchPhase.Stationary : TouchPhase.Moved;
+        for (int i = 1; i <= n; i++) Step(Finger(phase, x + dx * i, y + dy * i, dx, dy));
         Step(Finger(TouchPhase.Ended, x2, y2));
     }
 

@@ -110,8 +110,9 @@ public class JobTests
         far.name = "FarBear";
         h.Run("move FarBear -0.4 0.3 2.4");
         h.Run("contact Hook FarBear");
-        h.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "move FarBear {0} {1} {2}", c.x, c.y - 0.05f, c.z));
-        h.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "move Bear(Clone) {0} {1} {2}", c.x, c.y - 0.05f, c.z));
+        string underHook = string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0} {1} {2}", c.x, c.y - 0.05f, c.z);
+        h.Run("move FarBear" + underHook);
+        h.Run("move Bear(Clone)" + underHook);
         GameObject near = Host.Find("Bear(Clone)");
         h.Run("contact Hook Bear(Clone)");
         h.Run("wait 1");
