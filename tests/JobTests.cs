@@ -104,6 +104,10 @@ public class JobTests
         h.Run(Coin);
         h.Run("touch 80 100 140 160 1");
         h.Run("wait 3");
+        int releases = 0;
+        UFO_Catcher_ControllerOnReleaseHandle release = h.Claw.OnRelease;
+        h.Claw.OnRelease = () => { releases++; release(); };
+        h.Run(Catch);
         h.Run(Catch);
         Vector3 c = h.Claw.CatcherObj.position;
         GameObject far = Host.Find("Bear(Clone)");
@@ -126,6 +130,7 @@ public class JobTests
         Assert.True(Distance(org + new Vector3(0, -0.65f, 0), near.transform.position) < 0.05f);
         Assert.Equal(InsertCoinMsg, h.Gui.UIStatus.text);
         Assert.False(h.Claw.isActivated);
+        Assert.Equal(1, releases);
     }
 
     [Fact]

@@ -104,6 +104,12 @@ public class GUIARUFOMain : GUIBase {
 			
 			
 			
+			// Reset once each frame, before the touches, so only a button still held (Stationary)
+			// by any finger shows its pressed texture below.
+			CatchButton.renderer.material.mainTexture = CatchButtonUp;
+			RefillButton.renderer.material.mainTexture = RefillButtonUp;
+			CoinButton.renderer.material.mainTexture = CoinButtonUp;
+			
 			// Buttons are matched by object name, so each button needs a distinct name.
 			foreach(Touch myTouch in Input.touches)
 			{
@@ -136,12 +142,6 @@ public class GUIARUFOMain : GUIBase {
 						
 					} 					
 				}			
-				
-					// Reset for every touch each frame, so only a button still held (Stationary)
-					// shows its pressed texture below.
-					CatchButton.renderer.material.mainTexture = CatchButtonUp;
-					RefillButton.renderer.material.mainTexture = RefillButtonUp;
-					CoinButton.renderer.material.mainTexture = CoinButtonUp;
 				
 				if(myTouch.phase == TouchPhase.Stationary)
 				{  			  

@@ -105,7 +105,7 @@ public class UFO_Catcher_Controller : MonoBehaviour {
     public void doCatch() {
 
 
-        if (!isActivated) {
+        if (isCatching || !isActivated) {
             return;
         }
         // Setting this freezes the Move methods and Update's easing until ReturnAndRelease clears
