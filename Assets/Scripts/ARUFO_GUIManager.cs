@@ -1,5 +1,7 @@
 using UnityEngine;
 
+delegate void HGUIUpdateHandler();
+
 public class ARUFO_GUIManager : MonoBehaviour {
 		#region var
         private HGUIUpdateHandler currentGUIUpdate;

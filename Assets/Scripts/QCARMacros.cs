@@ -5,5 +5,3 @@ internal struct QCARMacros
 	/// </summary>
 	public const string PLATFORM_DLL = "QCARWrapper";
 }
-
-delegate void HGUIUpdateHandler();
