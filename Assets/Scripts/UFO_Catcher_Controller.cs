@@ -149,17 +149,17 @@ public class UFO_Catcher_Controller : MonoBehaviour {
                 return;
             }
 
-            Vector3 closetPoint = collision.ClosestPointOnBounds(CatcherObj.position);
+            Vector3 closestPoint = collision.ClosestPointOnBounds(CatcherObj.position);
 
             // Squared distance, so the 0.1 limit is a radius of about 0.32 units.
-            if ((CatcherObj.position - closetPoint).sqrMagnitude > catcherBearDistLimit) {
+            if ((CatcherObj.position - closestPoint).sqrMagnitude > catcherBearDistLimit) {
                 return;
             }
 
             Debug.Log(collision.gameObject.name);
-            Rigidbody objectRigibody = collision.gameObject.GetComponent<Rigidbody>();
-            if (objectRigibody) {
-                collidedBear.Add(objectRigibody);
+            Rigidbody objectRigidbody = collision.gameObject.GetComponent<Rigidbody>();
+            if (objectRigidbody) {
+                collidedBear.Add(objectRigidbody);
             }
         }
     

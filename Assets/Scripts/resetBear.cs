@@ -6,7 +6,7 @@ public class resetBear : MonoBehaviour {
     /// <summary>
     /// Respawns get a random offset of up to spawnRange from this world point.
     /// </summary>
-    Vector3 RespwanPoint = new Vector3(-0.2f, 0.4f, 2.91f);
+    Vector3 RespawnPoint = new Vector3(-0.2f, 0.4f, 2.91f);
 
     private float StayTimer = 0;
 
@@ -42,7 +42,7 @@ public class resetBear : MonoBehaviour {
     {
         
        
-        mTransform.position = RespwanPoint + Random.insideUnitSphere * spawnRange;
+        mTransform.position = RespawnPoint + Random.insideUnitSphere * spawnRange;
        
         StayTimer = 0;
 
