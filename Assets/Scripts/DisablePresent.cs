@@ -18,7 +18,7 @@ public class DisablePresent : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider other)
     {        
-		Destroy(other.transform.gameObject);
+		Destroy(other.gameObject);
 		mPresentManager.AvaliablePresentCount += 1;
 		// Reaching totalPresentCount means a full set was caught since the last refill.
 		if(mPresentManager.AvaliablePresentCount >= mPresentManager.totalPresentCount)

@@ -170,9 +170,7 @@ public class UFO_Catcher_Controller : MonoBehaviour {
         // Lerp covers a fixed fraction of the remaining gap each frame. The loop ends within about
         // 0.03 units, because 0.001 is a squared distance.
         while (Vector3.SqrMagnitude(mTransform.localPosition - UFOOrgPos.localPosition) > 0.001f) {
-            Vector3 tmpPos = mTransform.localPosition;
-            tmpPos = Vector3.Lerp(tmpPos, UFOOrgPos.localPosition, MoveSpeed * Time.deltaTime);
-            mTransform.localPosition = tmpPos;
+            mTransform.localPosition = Vector3.Lerp(mTransform.localPosition, UFOOrgPos.localPosition, MoveSpeed * Time.deltaTime);
             yield return 0;
         }
 
@@ -210,9 +208,7 @@ public class UFO_Catcher_Controller : MonoBehaviour {
             return;
         }
 
-        Vector3 tmpPos = mTransform.localPosition;
-        tmpPos = Vector3.Lerp(tmpPos, CurPos, MoveSpeed * Time.deltaTime);
-        mTransform.localPosition = tmpPos;
+        mTransform.localPosition = Vector3.Lerp(mTransform.localPosition, CurPos, MoveSpeed * Time.deltaTime);
     }
 
 
