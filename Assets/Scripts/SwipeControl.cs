@@ -5,7 +5,6 @@ public class SwipeControl : MonoBehaviour {
 	public GameObject FocusObj;	
 	public bool isArOn = false;
 	
-	private float swipeLimit = 15f;
 	private float swipeSpeed = 0.6f;
 	public float backToOrgSpeed = 1f;
 	// Use this for initialization
@@ -37,9 +36,6 @@ public class SwipeControl : MonoBehaviour {
 				// tracking is found.
 				ArCamera.transform.parent = FocusObj.transform;
 
-				float rotYaw = Input.touches[0].deltaPosition.x;
-				rotYaw = Mathf.Clamp(rotYaw,0,swipeLimit);
-				
 				FocusObj.transform.RotateAround(Vector3.up,Input.touches[0].deltaPosition.x*Time.deltaTime*swipeSpeed);
 					
 					
@@ -50,20 +46,16 @@ public class SwipeControl : MonoBehaviour {
 			
 			
 			
-			float testAngle = orgAngle.y;
 			// Wraps yaw into 0..360 before picking a quarter.
-			if(testAngle > 360)
+			if(orgAngle.y > 360)
 			{
-				testAngle -= 360;
+				orgAngle.y -= 360;
 			}
 			
-			if(testAngle < 0 )
+			if(orgAngle.y < 0 )
 			{
-				testAngle += 360;				
+				orgAngle.y += 360;				
 			}
-			
-			
-			orgAngle.y = testAngle;
 			
 			if( !((orgAngle.y < 0.5) && (orgAngle.y > 359.5) && isApproximateAngle(orgAngle.y,90) && isApproximateAngle(orgAngle.y,180) && isApproximateAngle(orgAngle.y,270)) )
 			{
